@@ -1,0 +1,52 @@
+using UnityEngine;
+
+/// <summary>
+/// Static fields carry results across scene loads from a game to GameOver.
+/// </summary>
+public static class GameData
+{
+	public static int lastGameScore = 0;
+	public static int lastGameBest;
+	public static string lastPlayedGame;
+	public static string lastGameLeaderboardId;
+	public static bool submitScore;
+
+	public static string SmallToLargeLeaderboardId { get { return "YOUR_SMALL_TO_LARGE_LEADERBOARD_ID"; } }
+	public static string AdditionAddictionLeaderboardId { get { return "YOUR_ADDITION_ADDICTION_LEADERBOARD_ID"; } }
+	public static string RightOrWrongLeaderboardId { get { return "YOUR_RIGHT_OR_WRONG_LEADERBOARD_ID"; } }
+
+	public static void ResetVariables()
+	{
+		// Only the submit flag is cleared; score and best are overwritten when a game ends.
+		submitScore = false;
+	}
+
+	/// <summary>
+	/// Enum names are passed to LoadScene as strings, so they must match the scene names.
+	/// </summary>
+	public enum Scenes
+	{
+		Home,
+		GameOver,
+		SmallToLarge,
+		GameSelection,
+		RightOrWrong,
+		Settings,
+		Info
+	}
+
+	public static int Sound
+	{
+		get
+		{
+			// Sound defaults to 1 and is stored on first read.
+			if (!PlayerPrefs.HasKey("Sound"))
+			{
+				PlayerPrefs.SetInt("Sound", 1);
+			}
+			int sound = PlayerPrefs.GetInt("Sound");
+			return sound;
+		}
+		set { PlayerPrefs.SetInt("Sound", value); }
+	}
+}
