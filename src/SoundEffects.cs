@@ -1,0 +1,8 @@
+/// <summary>
+/// Indexes AudioPlayer's clips, so the order must match theirs.
+/// </summary>
+public enum SoundEffects
+{
+	Bloop,
+	Greeting
+}

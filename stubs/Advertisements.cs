@@ -1,0 +1,52 @@
+// Stand-in for the Unity Ads service (UnityEngine.Advertisements), which cannot run here:
+// initialized and always ready; Show logs the placement and answers at once.
+using System;
+
+namespace UnityEngine.Advertisements
+{
+	public enum ShowResult
+	{
+		Failed,
+		Skipped,
+		Finished
+	}
+
+	public class ShowOptions
+	{
+		public Action<ShowResult> resultCallback;
+	}
+
+	public static class Advertisement
+	{
+		/// <summary>
+		/// What the next ad answers; only a test sets another result than Finished.
+		/// </summary>
+		public static ShowResult result = ShowResult.Finished;
+
+		public static bool isInitialized
+		{
+			get { return true; }
+		}
+
+		public static bool isShowing
+		{
+			get { return false; }
+		}
+
+		public static bool IsReady()
+		{
+			return true;
+		}
+
+		public static bool IsReady(string placement)
+		{
+			return true;
+		}
+
+		public static void Show(string placement, ShowOptions options)
+		{
+			Debug.Log("Ad shown: " + placement);
+			options.resultCallback(result);
+		}
+	}
+}
