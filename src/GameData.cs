@@ -17,8 +17,9 @@ public static class GameData
 
 	public static void ResetVariables()
 	{
-		// Only the submit flag is cleared; score and best are overwritten when a game ends.
+		// A new game starts from 0; the best is overwritten when a game ends.
 		submitScore = false;
+		lastGameScore = 0;
 	}
 
 	/// <summary>

@@ -44,13 +44,14 @@ public class GameOver : MonoBehaviour
 		// gives 25.
 		totalXP = PlayerProgressData.PlayerXP + GameData.lastGameScore; 
 		PlayerProgressData.PlayerXP = totalXP;
+		totalXpText.text = totalXP.ToString();
 
-		// Levels up only when the new total lands exactly on a multiple of 25; a total that jumps
-		// past one (20 + 7 = 27) gives no level.
-		if (totalXP % 25 == 0)
+		// One level for each whole 25 XP in the total, e.g. 20 + 7 = 27 reaches level 1.
+		if (totalXP / 25 > PlayerProgressData.CurrentLevel)
 		{
 			LevelUp();
 		}
+		levelText.text = PlayerProgressData.CurrentLevel.ToString();
 
 		// submitScore is set only when the game just ended beat the stored best, so the
 		// leaderboard receives new bests only.
@@ -76,7 +77,7 @@ public class GameOver : MonoBehaviour
 
 	void LevelUp()
 	{
-		level = PlayerProgressData.CurrentLevel + 1;
+		level = totalXP / 25;
 		PlayerProgressData.CurrentLevel = level;
 	}
 

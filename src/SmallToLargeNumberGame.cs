@@ -97,9 +97,10 @@ public class SmallToLargeNumberGame : MonoBehaviour
 			{
 				EndGame();
 			}
+			// A wrong tap doesn't count toward the set.
+			return;
 		}
 
-		// Counts every tap, right or wrong, so a run of six completes the set.
 		if (responseCount == numberOfBlocks)
 		{
 			Debug.Log("complete");
