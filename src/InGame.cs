@@ -79,17 +79,17 @@ public class InGame : MonoBehaviour
 	public void PauseOrResume()
 	{
 
-		// Closing the reward panel first keeps the pause panel and reward panel from showing
-		// together.
+		// The reward panel hides while paused and shows again on resume, so the pause panel and
+		// reward panel never show together and the offer stays open.
 		if (RewardPanelVisible)
 		{
-			ToggleRewardPanel();
+			rewardPanel.SetActive(Time.timeScale == 0);
 		}
 		if (Time.timeScale == 0)
 		{
 			Time.timeScale = 1;
 			panel.SetActive(false);
-			overlay.SetActive(false);
+			overlay.SetActive(RewardPanelVisible);
 
 		}
 		else
@@ -160,6 +160,10 @@ public class InGame : MonoBehaviour
 			Debug.Log("ad ready");
 			ShowOptions options = new ShowOptions { resultCallback = HandleShowResult };
 			Advertisement.Show("rewardedVideo", options);
+		}
+		else
+		{
+			HandleShowResult(ShowResult.Failed);
 		}
 	}
 

@@ -67,11 +67,14 @@ public class SolveEquationManager : MonoBehaviour
 		{
 			wrongAnswer2 += 2;
 		}
-		// Keeps the two wrong answers distinct; the increment may, in rare cases, land on the
-		// right sum.
+		// Keeps the two wrong answers distinct, stepping once more past the right sum.
 		if (wrongAnswer1 == wrongAnswer2)
 		{
 			wrongAnswer1++;
+			if (wrongAnswer1 == correctAnswer)
+			{
+				wrongAnswer1++;
+			}
 		}
 
 		equationText.text = firstNumber.ToString() + " + " + secondNumber.ToString();

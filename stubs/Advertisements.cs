@@ -1,5 +1,5 @@
 // Stand-in for the Unity Ads service (UnityEngine.Advertisements), which cannot run here:
-// initialized and always ready; Show logs the placement and answers at once.
+// initialized and ready unless a test says not; Show logs the placement and answers at once.
 using System;
 
 namespace UnityEngine.Advertisements
@@ -23,6 +23,11 @@ namespace UnityEngine.Advertisements
 		/// </summary>
 		public static ShowResult result = ShowResult.Finished;
 
+		/// <summary>
+		/// Whether an ad is ready; only a test sets it to false.
+		/// </summary>
+		public static bool ready = true;
+
 		public static bool isInitialized
 		{
 			get { return true; }
@@ -35,12 +40,12 @@ namespace UnityEngine.Advertisements
 
 		public static bool IsReady()
 		{
-			return true;
+			return ready;
 		}
 
 		public static bool IsReady(string placement)
 		{
-			return true;
+			return ready;
 		}
 
 		public static void Show(string placement, ShowOptions options)

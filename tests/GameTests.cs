@@ -25,6 +25,7 @@ public class GameTests
 		GameData.ResetVariables();
 		Time.timeScale = 1f;
 		Advertisement.result = ShowResult.Finished;
+		Advertisement.ready = true;
 		Debug.output = logs.Add;
 	}
 
@@ -208,12 +209,15 @@ public class GameTests
 	[InlineData("call InGame OnNo", ShowResult.Finished)]
 	[InlineData("call InGame OnYes", ShowResult.Skipped)]
 	[InlineData("call InGame OnYes", ShowResult.Failed)]
-	public void ContinueOfferEndsTheGameOtherwise(string command, ShowResult result)
+	[InlineData("call InGame OnYes", ShowResult.Finished, false)]
+	[InlineData("key Escape, key Escape, frames 400", ShowResult.Finished)]
+	public void ContinueOfferEndsTheGameOtherwise(string command, ShowResult result, bool ready = true)
 	{
 		Advertisement.result = result;
 		Run("load RightOrWrong", "frames 120", "right", "wrong", "frames 60");
 		Assert.Equal("4", Shown("RewardTimer"));
-		Run(command);
+		Advertisement.ready = ready;
+		Run(command.Split(", "));
 		Assert.Equal("GameOver", Scene);
 		Assert.Equal(1, GameData.lastGameScore);
 	}
