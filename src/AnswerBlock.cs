@@ -29,8 +29,7 @@ public class AnswerBlock : MonoBehaviour
 
 	void SetRandomColor()
 	{
-		Color c = colors[UnityEngine.Random.Range(0, colors.Length)];
-		theButton.image.color = c;
+		theButton.image.color = colors[UnityEngine.Random.Range(0, colors.Length)];
 		initialColor = theButton.image.color;
 	}
 
@@ -59,8 +58,7 @@ public class AnswerBlock : MonoBehaviour
 
 	void ChangeButtonColor()
 	{
-		Color g = Color.gray;
-		theButton.image.color = g;
+		theButton.image.color = Color.gray;
 
 	}
 

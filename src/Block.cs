@@ -33,8 +33,7 @@ public class Block : MonoBehaviour
 
 	void SetRandomColor()
 	{
-		Color c = colors[UnityEngine.Random.Range(0, colors.Length)];
-		theButton.image.color = c;
+		theButton.image.color = colors[UnityEngine.Random.Range(0, colors.Length)];
 		// Stores the chosen color so ResetStatus can restore it after the gray pressed state.
 		initialColor = theButton.image.color;
 	}
@@ -66,8 +65,7 @@ public class Block : MonoBehaviour
 
 	void ChangeButtonColor()
 	{
-		Color g = Color.gray;
-		theButton.image.color = g;
+		theButton.image.color = Color.gray;
 
 	}
 

@@ -45,8 +45,7 @@ public static class GameData
 			{
 				PlayerPrefs.SetInt("Sound", 1);
 			}
-			int sound = PlayerPrefs.GetInt("Sound");
-			return sound;
+			return PlayerPrefs.GetInt("Sound");
 		}
 		set { PlayerPrefs.SetInt("Sound", value); }
 	}
