@@ -127,7 +127,7 @@ public class SmallToLargeNumberGame : MonoBehaviour
 		}
 		if (!waitToStart)
 		{
-			if (healthBar.fillAmount > 0)
+			if (healthBar.fillAmount > minFill)
 			{
 				// Frame-based drain; 0.02 per frame empties a full bar in 50 frames.
 				healthBar.fillAmount -= timeReductionSpeed;
