@@ -3,6 +3,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -92,7 +93,7 @@ namespace UnityEngine
 
 		public T[] GetComponents<T>()
 		{
-			return components.FindAll(c => c is T).ConvertAll(c => (T)(object)c).ToArray();
+			return components.OfType<T>().ToArray();
 		}
 
 		public T GetComponentInChildren<T>()
